@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Lays out the snake's segments.
+public class LocalLineInstantiator : MonoBehaviour
+{
+}

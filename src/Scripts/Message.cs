@@ -1,0 +1,4 @@
+public class Message
+{
+    public string message;
+}

@@ -1,0 +1,5 @@
+public enum MusicQueue
+{
+    Boss,
+    Town,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SpeechTrigger : MonoBehaviour
+{
+    public bool ignore;
+    public bool useIdleText;
+}

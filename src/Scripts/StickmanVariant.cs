@@ -1,0 +1,6 @@
+public enum StickmanVariant
+{
+    Angry,
+    Happy,
+    Scared,
+}
