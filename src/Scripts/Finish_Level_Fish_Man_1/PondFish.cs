@@ -110,7 +110,7 @@ public class PondFish : CarriedObject
 
                         transform.position += new Vector3(0, _iceYMod, 0);
 
-                        if (_iceYMod > 0f)
+                        if (_iceYMod >= 0f)
                         {
                             trail.SetActive(true);
                         }
