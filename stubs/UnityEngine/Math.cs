@@ -5,6 +5,8 @@ namespace UnityEngine
 {
     public struct Vector3
     {
+        public static readonly Vector3 zero = new Vector3(0f, 0f, 0f), one = new Vector3(1f, 1f, 1f), up = new Vector3(0f, 1f, 0f);
+
         public float x, y, z;
 
         public Vector3(float x, float y, float z)
@@ -14,29 +16,9 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero
-        {
-            get { return new Vector3(0f, 0f, 0f); }
-        }
-
-        public static Vector3 one
-        {
-            get { return new Vector3(1f, 1f, 1f); }
-        }
-
-        public static Vector3 up
-        {
-            get { return new Vector3(0f, 1f, 0f); }
-        }
-
-        public float magnitude
-        {
-            get { return (float)Math.Sqrt(x * x + y * y + z * z); }
-        }
-
         public Vector3 normalized
         {
-            get { return magnitude > 0f ? this * (1f / magnitude) : zero; }
+            get { return Equals(zero) ? zero : this * (1f / Distance(this, zero)); }
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -56,7 +38,8 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b)
         {
-            return (a - b).magnitude;
+            Vector3 d = a - b;
+            return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
         }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -79,12 +62,9 @@ namespace UnityEngine
     // Keeps its Euler angles only: nothing is rendered, so rotations are never composed.
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
+        public static readonly Quaternion identity = new Quaternion();
 
-        public static Quaternion identity
-        {
-            get { return new Quaternion(); }
-        }
+        public Vector3 eulerAngles;
 
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -130,7 +110,6 @@ namespace UnityEngine
     {
         static readonly System.Random _random = new System.Random();
 
-        // An int from min up to, not including, max.
         public static int Range(int min, int max)
         {
             return _random.Next(min, max);
