@@ -104,7 +104,6 @@ public class PondFishTests
         Console.SetOut(log);
 
         Assert.True(Drain());
-        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
         Assert.Contains("actorAnim needs to be applied in the inspector!", log.ToString());
         Assert.Contains("spritesAnim needs to be applied in the inspector!", log.ToString());
     }
