@@ -77,7 +77,6 @@ public class Scene
         boss.snakeBody = body.gameObject;
         pages = Add<PageFragments>("PageFragments", new Vector3(45f, 0f, 0f), boss.transform);
         boss.snakeParts = new[] { Add<MovingTileLineRenderer>("SnakeSegments", default, boss.transform) };
-        boss.snakeInstantiator = boss.snakeParts[0].gameObject.AddComponent<LocalLineInstantiator>();
         boss.snakeSection = Add<SnakeSection>("SnakeSection");
         boss.farmer = Npc("Farmer");
         boss.scientist = Npc("Scientist");
@@ -90,8 +89,6 @@ public class Scene
         boss.triggers = new[] { charge.gameObject };
         boss.evilBushlings = new[] { Point("EvilBushling1").gameObject, Point("EvilBushling2").gameObject };
         boss.segmentsLoop1 = Clip("segmentsLoop1");
-        boss.segmentsLoop2 = Clip("segmentsLoop2");
-        boss.breathIntro = Clip("breathIntro");
         boss.impactPlayer = Clip("impactPlayer");
 
         // What the snake's body breaks through.
