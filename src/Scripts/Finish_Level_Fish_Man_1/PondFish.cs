@@ -222,7 +222,7 @@ public class PondFish : CarriedObject
 
     void OnDestroy()
     {
-        if(!!Messenger.instance)
+        if(Messenger.instance)
             Messenger.instance.Unsubscribe("level4", OnMessage);
     }
 

@@ -44,7 +44,7 @@ public class SnakeBoss : Enemy {
         _audioSource = GetComponent<AudioSource>();
 
         _pageFragments = GetComponentInChildren<PageFragments>();
-        if(!!_pageFragments)
+        if(_pageFragments)
         {
             _pageFragments.gameObject.SetActive(false);
         }
@@ -137,7 +137,7 @@ public class SnakeBoss : Enemy {
                             isRearup = true;
                             _inRangeVertical = true;
 
-                            if (!!barrel)
+                            if (barrel)
                             {
                                 _finalChargeHorizontal = new Vector3(barrel.transform.position.x - 45f, transform.position.y, transform.position.z);
                                 _fallbackPoint = new Vector3(barrel.transform.position.x - 50f, transform.position.y, transform.position.z);
@@ -209,7 +209,7 @@ public class SnakeBoss : Enemy {
             snakePart.move = false;
         }
         
-        while (!!barrel) 
+        while (barrel) 
         {
             yield return null;
         }
@@ -219,7 +219,7 @@ public class SnakeBoss : Enemy {
 
         yield return new WaitForSeconds(1.3f);
 
-        if (!!_pageFragments)
+        if (_pageFragments)
         {
             _pageFragments.gameObject.SetActive(true);
             _pageFragments.transform.parent = null;
@@ -262,7 +262,7 @@ public class SnakeBoss : Enemy {
         farmer.SetStickman(StickmanVariant.Scared, true);
         scientist.SetStickman(StickmanVariant.Scared, true);
 
-        if (!!Letterbox.instance)
+        if (Letterbox.instance)
         {
             Letterbox.instance.FadeFromBlack();
         }

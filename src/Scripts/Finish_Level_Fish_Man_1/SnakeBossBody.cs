@@ -21,7 +21,7 @@ public class SnakeBossBody : MonoBehaviour {
         {
             SnakeBossRocks snakeBossRocks = col.gameObject.GetComponent<SnakeBossRocks>();
 
-            if(!!snakeBossRocks)
+            if(snakeBossRocks)
             {
                 snakeBossRocks.BreakSnakeRocks();
 
@@ -32,7 +32,7 @@ public class SnakeBossBody : MonoBehaviour {
         {
             SnakeBossFence snakeBossFence = col.gameObject.GetComponent<SnakeBossFence>();
             
-            if(!!snakeBossFence)
+            if(snakeBossFence)
             {
                 snakeBossFence.BreakSnakeFence();
 
@@ -44,7 +44,7 @@ public class SnakeBossBody : MonoBehaviour {
 
             EnemyFlameRock flameRockEnemy = col.gameObject.GetComponent<EnemyFlameRock>();
             
-            if(!!flameRockEnemy)
+            if(flameRockEnemy)
             {
                 flameRockEnemy.Die();
             }

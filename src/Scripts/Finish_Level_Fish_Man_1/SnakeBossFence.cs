@@ -39,7 +39,7 @@ public class SnakeBossFence : MonoBehaviour {
         _fenceDestroyed = true;
         collider.enabled = false;
 
-        if(!!particleSmoke)
+        if(particleSmoke)
         {
             particleSmoke.GetComponent<ParticleSystem>().Play();
         }
