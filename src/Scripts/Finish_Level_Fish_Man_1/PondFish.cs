@@ -197,10 +197,10 @@ public class PondFish : CarriedObject
 
         _audioSource.PlayOneShot(fishSwim[UnityEngine.Random.Range(0,2)]);
 
-        bool spriteScalex = sprites.transform.localScale.x > 0f;
+        bool facingLeft = sprites.transform.localScale.x > 0f;
         bool targetLeft = _targetPos.x < _startPos.x;
 
-        if (spriteScalex!= targetLeft)
+        if (facingLeft != targetLeft)
         {
             sprites.transform.localScale = new Vector3(-1f * sprites.transform.localScale.x, sprites.transform.localScale.y, sprites.transform.localScale.z);
         }
